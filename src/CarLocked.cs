@@ -70,6 +70,8 @@ public class CarLocked : MonoBehaviour
 
 	public virtual void BuyOrSelect()
 	{
+		// Spend from the saved credits, which another car or an upgrade may have spent since Awake.
+		TotalCredits = PlayerPrefs.GetInt("Credits");
 		// Buying needs the car still locked and credits at least the price; 500 credits buys a 500
 		// car and leaves 0.
 		if (TotalCredits >= CarPrice && locked)

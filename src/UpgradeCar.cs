@@ -134,6 +134,9 @@ public class UpgradeCar : MonoBehaviour {
 	/// </summary>
 	public virtual void UpgradeMyCar(){
 		
+		// Spend from the saved credits, which another button or a car may have spent since Start.
+		TotalCredits = PlayerPrefs.GetInt("Credits");
+		
 		if(isPower)
 		{
 			if(TotalCredits >= UpgradePrice && !Maxed)
