@@ -1,6 +1,7 @@
 // Plays the host's part: builds the scene as the editor holds it, runs the stand-in engine's loop,
 // delivers each argument `Object.Message` as a click on a button wired to that object, lets the
 // splash and the cameras run to their end, and prints what the screen shows.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -13,6 +14,9 @@ Scene.Show();
 
 public static class Scene
 {
+	// Buttons that the editor wires to a method of another object, by the click that they deliver.
+	static readonly Dictionary<string, GameObject> Wired = new Dictionary<string, GameObject>();
+
 	public static void Build()
 	{
 		var credits = new GameObject("CreditManager");
@@ -85,9 +89,9 @@ public static class Scene
 		car.Colors = new[] { new Color(1, 0, 0), new Color(0, 0, 1), new Color(1, 1, 0) };
 		car.PromptSound = new AudioClip { name = "PromptSound" };
 		car.BuySound = new AudioClip { name = "BuySound" };
-		car.BuyButton = Inactive(name + "Buy");
+		car.BuyButton = Wired[name + ".BuyOrSelect"] = Inactive(name + "Buy");
 		car.PriceLabel = car.BuyButton.AddComponent<UILabel>();
-		car.SelectButton = Inactive(name + "Select");
+		car.SelectButton = Wired[name + ".SelectCar"] = Inactive(name + "Select");
 		car.SelectToggle = Inactive(name + "Toggle");
 		car.PaintButton = Inactive(name + "Paint");
 		var spray = car.PaintButton.AddComponent<SprayColor>();
@@ -124,8 +128,8 @@ public static class Scene
 	{
 		var target = command.Split('.');
 		var go = GameObject.Find(target[0]);
-		var button = go ? go.GetComponent<UIButton>() : null;
-		if (!go || button && !button.isEnabled)
+		var button = Wired.GetValueOrDefault(command, go);
+		if (!go || !button.activeSelf || button.GetComponent<UIButton>() is { isEnabled: false })
 			Engine.Print(command + ": no button to click");
 		else
 			go.SendMessage(target[1]);
