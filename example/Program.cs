@@ -122,7 +122,7 @@ public static class Scene
 	}
 
 	/// <summary>
-	/// A click as NGUI delivers it: a hidden or disabled button takes none. A frame passes after it.
+	/// A click as NGUI delivers it: a hidden or disabled button takes none. A tenth of a second passes after it.
 	/// </summary>
 	public static void Click(string command)
 	{
