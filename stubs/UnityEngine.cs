@@ -309,8 +309,8 @@ namespace UnityEngine
 		{
 			var loaded = new Dictionary<string, string>();
 			if (!string.IsNullOrEmpty(file) && File.Exists(file))
-				foreach (var line in File.ReadAllLines(file).Where(l => l.Contains('=')))
-					loaded[line.Substring(0, line.IndexOf('='))] = line.Substring(line.IndexOf('=') + 1);
+				foreach (var pair in File.ReadAllLines(file).Select(l => l.Split('=', 2)).Where(p => p.Length == 2))
+					loaded[pair[0]] = pair[1];
 			return loaded;
 		}
 
