@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -61,9 +60,9 @@ public class CarLocked : MonoBehaviour
 			}
 		}
 		// The saved index is used as is, so Colors must still be long enough to hold it.
-		if (PlayerPrefs.HasKey(RuntimeServices.op_Addition(CarName, "_Color")))
+		if (PlayerPrefs.HasKey(CarName + "_Color"))
 		{
-			ColorIndex = PlayerPrefs.GetInt(RuntimeServices.op_Addition(CarName, "_Color"));
+			ColorIndex = PlayerPrefs.GetInt(CarName + "_Color");
 			Body.SetColor("_DiffuseColor", Colors[ColorIndex]);
 		}
 	}
@@ -101,7 +100,7 @@ public class CarLocked : MonoBehaviour
 		// Integer Range excludes the max, so with 6 colors the index is 0 to 5.
 		randomColor = UnityEngine.Random.Range(0, Colors.Length);
 		Body.SetColor("_DiffuseColor", Colors[randomColor]);
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition(CarName, "_Color"), randomColor);
+		PlayerPrefs.SetInt(CarName + "_Color", randomColor);
 	}
 
 	public virtual void SelectCar()
@@ -109,9 +108,9 @@ public class CarLocked : MonoBehaviour
 		// The choice is saved for later runs and also set on CarActivator for this session.
 		PlayerPrefs.SetInt("SelectedIndex", myCarIndex);
 		CarActivator.PlayerIndex = myCarIndex;
-		if (PlayerPrefs.HasKey(RuntimeServices.op_Addition(CarName, "_Color")))
+		if (PlayerPrefs.HasKey(CarName + "_Color"))
 		{
-			ColorIndex = PlayerPrefs.GetInt(RuntimeServices.op_Addition(CarName, "_Color"));
+			ColorIndex = PlayerPrefs.GetInt(CarName + "_Color");
 			Body.SetColor("_DiffuseColor", Colors[ColorIndex]);
 		}
 		SelectToggle.SetActive(true);
@@ -136,9 +135,9 @@ public class CarLocked : MonoBehaviour
 				SelectToggle.SetActive(false);
 			SelectButton.SetActive(true);
 			PaintButton.SetActive(true);
-			if (PlayerPrefs.HasKey(RuntimeServices.op_Addition(CarName, "_Color")))
+			if (PlayerPrefs.HasKey(CarName + "_Color"))
 			{
-				ColorIndex = PlayerPrefs.GetInt(RuntimeServices.op_Addition(CarName, "_Color"));
+				ColorIndex = PlayerPrefs.GetInt(CarName + "_Color");
 				Body.SetColor("_DiffuseColor", Colors[ColorIndex]);
 			}
 			for (var i = 0; i < UpgradeButtons.Length; i++)
