@@ -68,14 +68,12 @@ public class Camera_smoothfollow : MonoBehaviour
 		{
 			// This moves 2% of the way to 10 each frame, so from 6 it reaches 6.08 after one
 			// frame.
-			var _tup_1 = Mathf.Lerp(distance, 10, 0.02f);
-			distance = _tup_1;
+			distance = Mathf.Lerp(distance, 10, 0.02f);
 		}
 		if (boostBack == true)
 		{
 			// This eases back toward 6, not toward the default of 10.
-			var _tup_2 = Mathf.Lerp(distance, 6, 0.02f);
-			distance = _tup_2;
+			distance = Mathf.Lerp(distance, 6, 0.02f);
 		}
 	}
 

@@ -96,9 +96,8 @@ public class CarLocked : MonoBehaviour
 
 	public virtual void ChangeColor()
 	{
-		var randomColor = 0;
 		// Integer Range excludes the max, so with 6 colors the index is 0 to 5.
-		randomColor = UnityEngine.Random.Range(0, Colors.Length);
+		var randomColor = UnityEngine.Random.Range(0, Colors.Length);
 		Body.SetColor("_DiffuseColor", Colors[randomColor]);
 		PlayerPrefs.SetInt(CarName + "_Color", randomColor);
 	}
